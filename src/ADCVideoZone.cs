@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Pairs a zone id with its type; the constructor sets both.
+/// </summary>
+public class ADCVideoZone
+{
+	public ADCVideoZoneType zoneType;
+	public string zoneId = string.Empty;
+	public ADCVideoZone(string newZoneId, ADCVideoZoneType newVideoZoneType) {
+		zoneId = newZoneId;
+		zoneType = newVideoZoneType;
+	}
+}
