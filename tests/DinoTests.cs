@@ -51,4 +51,51 @@ public class DinoTests {
 		Scene.Frames(0.1f);
 		Assert.Equal(expected, dino.CurrentState);
 	}
+
+	[Fact]
+	public void BitesCarriesThenEatsTheGoatAndTurnsIdle() {
+		Scene.Tagged("Target", "TargetThatFollowsTheMouse", new Vector3(3, 0, 0.5f));
+		FSMGoat goat = Scene.Goat(new Vector3(3, 0, 0));
+		goat.transform.parent = manager;
+		goat.gameObject.AddComponent<Die>();
+		goat.gameObject.AddComponent<FollowParent>();
+		FSMDino dino = Scene.Dino(Vector3.zero);
+		for (int frame = 0; frame < 100 && dino.CurrentState != FSMDino.State.Attack; frame++) {
+			Engine.Step(0.02f);
+		}
+		Assert.Equal(FSMDino.State.Attack, dino.CurrentState);
+
+		dino.SendMessage("Bite");
+		Assert.Same(dino.MountBitePoint, goat.transform.parent);
+		Assert.False(goat.GetComponent<SteeringBehaviours>().enabled);
+		Assert.Equal(0, manager.GetChildCount());
+		dino.transform.position += new Vector3(2, 0, 1);
+		Scene.Frames(0.1f);
+		Assert.Equal(0f, Vector3.Distance(goat.transform.position, dino.MountBitePoint.position), 4);
+
+		Scene.Frames(dino.attackDuration);
+		Assert.True(goat == null);
+		Assert.Equal(FSMDino.State.Idle, dino.CurrentState);
+	}
+
+	[Fact]
+	public void PlaysARandomAnimationWhileFollowingThenFollowsAgain() {
+		FSMDino dino = Scene.Dino(Vector3.zero);
+		Scene.Prey(manager, new Vector3(100, 0, 0));
+		Scene.Frames(0.1f);
+		float followed = 0;
+		for (; followed < 5 && dino.CurrentState == FSMDino.State.Follow; followed += 0.02f) {
+			Engine.Step(0.02f);
+		}
+		Assert.Equal(FSMDino.State.RandomAnim, dino.CurrentState);
+		Assert.InRange(followed, dino.randomAnimInterval - 0.1f, dino.randomAnimInterval + 0.1f);
+		Assert.Contains(dino.GetComponent<Animation>().playing, dino.GetComponent<SteeringBehaviours>().randomAnimations);
+
+		Vector3 standing = dino.transform.position;
+		Scene.Frames(dino.randomAnimPlayingLength - 0.1f);
+		Assert.Equal(FSMDino.State.RandomAnim, dino.CurrentState);
+		Assert.Equal(standing, dino.transform.position);
+		Scene.Frames(0.2f);
+		Assert.Equal(FSMDino.State.Follow, dino.CurrentState);
+	}
 }
