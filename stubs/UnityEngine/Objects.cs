@@ -36,6 +36,7 @@ namespace UnityEngine {
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			foreach (Component component in source.components) {
+				// The copy's own Transform stands for the source's.
 				if (component is Behaviour) {
 					var clone = (Component)component.MemberwiseClone();
 					clone.gameObject = copy;
