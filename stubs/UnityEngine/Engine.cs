@@ -39,9 +39,7 @@ namespace UnityEngine {
 				}
 			}
 			foreach (var (owner, routine) in waiting) {
-				if (!owner.destroyed) {
-					Resume(owner, routine);
-				}
+				Resume(owner, routine);
 			}
 			foreach (GameObject o in destroyed) {
 				Remove(o);
@@ -80,7 +78,7 @@ namespace UnityEngine {
 				Method(script, methodName)?.Invoke(script, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
 			catch (Exception e) {
-				Debug.LogError(e.GetType().Name + ": " + e.Message);
+				LogError(e);
 			}
 		}
 
@@ -92,8 +90,12 @@ namespace UnityEngine {
 				}
 			}
 			catch (Exception e) {
-				Debug.LogError(e.GetType().Name + ": " + e.Message);
+				LogError(e);
 			}
+		}
+
+		static void LogError(Exception e) {
+			Debug.LogError(e.GetType().Name + ": " + e.Message);
 		}
 
 		internal static MethodInfo Method(object target, string methodName) {
