@@ -108,11 +108,11 @@ public class FSMDino : MonoBehaviour {
 	private void Follow() {
 		//random anim
 		tmrRandomAnim 		+= Time.deltaTime;
-		// Leaving for RandomAnim happens mid-frame, so the rest of Follow still runs this frame
-		// and can overwrite the state with Attack or Idle.
+		// Leaving for RandomAnim ends Follow for this frame, so nothing overwrites the state.
 		if(tmrRandomAnim > randomAnimInterval) {
 			tmrRandomAnim 	= 0;
 			ChangeStateToRandomAnim();
+			return;
 		}
 
 
@@ -129,6 +129,8 @@ public class FSMDino : MonoBehaviour {
 			{
 				if(distance < MinDistanceToStartAttack) {
 					ChangeStateToAttack();
+					//The prey in reach stays the target, so no recheck this frame
+					return;
 				}
 				//When a target to follow was found, and we can't start attacking it yet, we should DO the "Following"
 				else {

@@ -84,7 +84,11 @@ public class FSMGoat : MonoBehaviour {
 	//When "idling" the character stands still until the target has moved far enough away,
 	//then he starts Following it again
 	private void Idle() {
-		// Here target is not null-checked, so a destroyed marker throws in Idle.
+		//With no target to follow he keeps idling
+		if(target == null) {
+			DoActualIdle();
+			return;
+		}
 		distance = Vector3.Distance(target.position, myTransform.position);
 		//When the target has moved far enough away he should start following it again
 		if(distance > MaxDistanceToStartFollowingAgain) {

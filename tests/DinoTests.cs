@@ -79,6 +79,22 @@ public class DinoTests {
 	}
 
 	[Fact]
+	public void AttacksTheGoatInReachWhenTheRecheckFallsOnTheSameFrame() {
+		FSMDino dino = Scene.Dino(Vector3.zero);
+		dino.MountBitePoint.localPosition = new Vector3(0, 0, 2);
+		Transform inReach = Scene.Prey(manager, new Vector3(0, 0, 20));
+		Transform nearerTheBody = Scene.Prey(manager, new Vector3(-30, 0, 0));
+		Scene.Frames(0.1f);
+
+		inReach.position = dino.transform.position + new Vector3(0, 0, 2.5f);
+		nearerTheBody.position = dino.transform.position + new Vector3(-1.5f, 0, 0);
+		dino.tmrRecheckClosestTarget = dino.RecheckClosestTargetInterval;
+		Engine.Step(0.02f);
+		Assert.Equal(FSMDino.State.Attack, dino.CurrentState);
+		Assert.Same(inReach, dino.target);
+	}
+
+	[Fact]
 	public void PlaysARandomAnimationWhileFollowingThenFollowsAgain() {
 		FSMDino dino = Scene.Dino(Vector3.zero);
 		Scene.Prey(manager, new Vector3(100, 0, 0));

@@ -25,7 +25,7 @@ public class GoatTests {
 	}
 
 	[Fact]
-	public void WithNoMarkerWarnsAndPlayGoesOn() {
+	public void WithNoMarkerWarnsAndKeepsIdlingAndPlayGoesOn() {
 		System.IO.TextWriter console = System.Console.Out;
 		var output = new System.IO.StringWriter();
 		System.Console.SetOut(output);
@@ -36,6 +36,7 @@ public class GoatTests {
 		System.Console.SetOut(console);
 
 		Assert.Contains("Warning: No target could be found", output.ToString());
+		Assert.DoesNotContain("Error", output.ToString());
 		Assert.NotEqual(Vector3.zero, dino.transform.position);
 	}
 
