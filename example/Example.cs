@@ -81,7 +81,8 @@ static class Example {
 						+ Vector3.Distance(g.position, marker.transform.position).ToString("F1") + " from the marker");
 				}
 			}
-			// After a minute the game calls Die() on the state machines: their states stay as they are.
+			// After a minute the example calls Die() on the state machines, as nothing in the game does:
+			// their states stay as they are.
 			if (frame == 3600) {
 				stopped = new List<Transform>(goats);
 				fsm.Die();
