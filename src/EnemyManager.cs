@@ -44,7 +44,7 @@ public class EnemyManager : MonoBehaviour {
 			else if (myTransform.GetChildCount() > NrOfEnemies)
 			{
 				// The integer Range excludes its max, so the index stays below the child count.
-				int chosenChild = (int)Random.Range(0, myTransform.GetChildCount());
+				int chosenChild = Random.Range(0, myTransform.GetChildCount());
 				Destroy(myTransform.GetChild(chosenChild).gameObject);
 			}
 			else
