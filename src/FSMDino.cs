@@ -303,7 +303,7 @@ public class FSMDino : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Presumably triggered by an animation event. The prey is mounted before Kill is sent so it is
+	/// Fired by the attack animation's event. The prey is mounted before Kill is sent so it is
 	/// already attached to the mouth.
 	/// </summary>
 	public void Bite() {
